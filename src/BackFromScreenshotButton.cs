@@ -40,7 +40,7 @@ public class BackFromScreenshotButton : MonoBehaviour
         if (sceneManager.currentMode == InteractManager.InteractMode.UDT)
         {
             NGUITools.SetActive(rescanButtonRoot, true);
-        } else if (sceneManager.currentMode == InteractManager.InteractMode.Registered)
+        } else if (sceneManager.currentMode == InteractManager.InteractMode.LIFESIZE)
         {
             NGUITools.SetActive(rotateSliderRoot, true);
         }

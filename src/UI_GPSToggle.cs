@@ -20,7 +20,7 @@ public class UI_GPSToggle : MonoBehaviour
 		targetValue = new float[2];
 		
 		targetValue[0] = -2;
-		targetValue[0] = 46;
+		targetValue[1] = 46;
 		
 		StartCoroutine(ToggleGPSSlider(GeofenceManager.Instance.isMonitoring, false));
 	}

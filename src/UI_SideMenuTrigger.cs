@@ -23,9 +23,6 @@ public class UI_SideMenuTrigger : MonoBehaviour {
 		if(!isPressed) {
 			print("drop false");
 			TriggerMenu(_menuHidden);
-			// TriggerMenu already sets _menuHidden, so this second flip decides the value that is
-			// kept.
-			_menuHidden = !_menuHidden;
 		}
 	}
 
