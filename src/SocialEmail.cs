@@ -8,7 +8,7 @@ using System.IO;
 /// </summary>
 public class SocialEmail : SocialShare {
 	
-	private const string defaultSubject = "Man of Steel Experience";
+	private const string defaultSubject = "My pic";
 	
 	public static readonly SocialEmail Instance = new SocialEmail();
 	
@@ -16,7 +16,7 @@ public class SocialEmail : SocialShare {
 	
 	public string shareSubject = defaultSubject;
 	
-	SocialEmail() : base("Check out my pic from the Man of Steel Experience") {
+	SocialEmail() : base("Check out my pic") {
 	}
 	
 	public void UpdateShareMessage(string subject, string body) {

@@ -9,7 +9,7 @@ public class SocialFacebook : SocialShare {
 	public static event Action FacebookLoginSuccessEvent;
 	public static event Action FacebookLoginFailEvent;
 	
-	SocialFacebook() : base("Check out my pic from the Man of Steel Experience") {
+	SocialFacebook() : base("Check out my pic") {
 	}
 	
 	public static void PostScreenshot(bool waitForOutcome) {

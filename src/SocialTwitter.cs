@@ -9,7 +9,7 @@ public class SocialTwitter : SocialShare {
 	public static event Action TwitterLoginSuccessEvent;
 	public static event Action TwitterLoginFailEvent;
 	
-	SocialTwitter() : base("Check out my pic from the Man of Steel Experience #manofsteel") {
+	SocialTwitter() : base("Check out my pic") {
 	}
 	
 	public static void PostScreenshot(bool waitForOutcome) {

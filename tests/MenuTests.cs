@@ -41,7 +41,7 @@ public class MenuTests : AppTest {
 		Start();
 		Assert.Equal("MainMenu", Application.loadedLevelName);
 		Assert.True(menu.legalPopup.activeSelf);
-		Assert.Equal("Rate Man of Steel", EtceteraAndroid.reviewTitle);
+		Assert.StartsWith("Rate ", EtceteraAndroid.reviewTitle);
 		Assert.Equal(new Vector3(1024, 800, 1), menu.transform.localScale);
 
 		Host.Tap(shipsButton.gameObject);

@@ -96,9 +96,17 @@ namespace UnityEngine {
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 		}
 
+		static bool tearingDown;
+
+		/// <summary>OnDisable, then OnDestroy; on teardown a script's failure doesn't keep the others from theirs.</summary>
 		static void Retire(MonoBehaviour b) {
-			Sleep(b, true);
-			if (b.awakened) Message(b, "OnDestroy", NoArg);
+			try {
+				Sleep(b, true);
+				if (b.awakened) Message(b, "OnDestroy", NoArg);
+			} catch (Exception e) {
+				if (!tearingDown) throw;
+				Debug.LogWarning("Teardown: " + e.Message);
+			}
 		}
 
 		// ---- messages
@@ -250,10 +258,9 @@ namespace UnityEngine {
 		}
 
 		internal static void Clear() {
-			foreach (GameObject go in objects.ToArray()) {
-				if (go.transform.parent != null) continue;
-				try { DestroyNow(go); } catch (Exception e) { Debug.LogWarning("Teardown: " + e.Message); }
-			}
+			tearingDown = true;
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
+			tearingDown = false;
 			objects.Clear();
 			coroutines.Clear();
 			pendingDestroy.Clear();
