@@ -31,7 +31,7 @@ namespace UnityEngine {
 
 	/// <summary>Plays clips that the host gives it; a clip plays for its length in game time.</summary>
 	public class Animation : Behaviour {
-		readonly Dictionary<string, float> clips = new Dictionary<string, float>();
+		Dictionary<string, float> clips = new Dictionary<string, float>(); // shared with copies, as clips are assets
 		string defaultClip;
 		string playing;
 		float startTime;
