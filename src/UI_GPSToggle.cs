@@ -16,7 +16,7 @@ public class UI_GPSToggle : MonoBehaviour
 	
 	// Use this for initialization
 	void Start () {
-		state = true;
+		state = GeofenceManager.Instance.isMonitoring;
 		targetValue = new float[2];
 		
 		targetValue[0] = -2;

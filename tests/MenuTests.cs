@@ -291,10 +291,9 @@ public class MenuTests : AppTest {
 	}
 
 	[Fact]
-	public void GpsToggleSlidesOffStoppingTheSearchAndOnOfferingThePopup() {
+	public void GpsToggleStartedOffSlidesOnOfferingThePopupThenOffStoppingTheSearch() {
 		UI_GPSToggle toggle = null;
 		Host.SetLocation(true, 0, 0);
-		PlayerPrefs.SetInt("GPSTracking", 1);
 		Host.Build(delegate {
 			MakeLoadingScreen();
 			toggle = Make<UI_GPSToggle>("GPS Toggle");
@@ -302,20 +301,22 @@ public class MenuTests : AppTest {
 			toggle.labels = new UIWidget[] { Make<UILabel>("On"), Make<UILabel>("Off") };
 		});
 		Host.Step(10);
-		Assert.True(GeofenceManager.Instance.isMonitoring);
+		Assert.False(GeofenceManager.Instance.isMonitoring);
+		Assert.Equal(46f, toggle.transform.localPosition.x, 3);
+		Assert.Equal(0f, toggle.labels[0].alpha);
+
+		Host.Tap(toggle.gameObject);
+		Host.Step(10);
 		Assert.Equal(-2f, toggle.transform.localPosition.x, 3);
 		Assert.Equal(0f, toggle.labels[1].alpha);
+		Assert.True(toggle.popup.activeSelf);
 
+		GameObject.Find("GeofenceUnlockManager").SendMessage("StartGeofenceSearch");
+		PlayerPrefs.SetInt("GPSTracking", 1);
 		Host.Tap(toggle.gameObject);
 		Host.Step(10);
 		Assert.Equal(46f, toggle.transform.localPosition.x, 3);
-		Assert.Equal(0f, toggle.labels[0].alpha);
 		Assert.False(GeofenceManager.Instance.isMonitoring);
 		Assert.Equal(0, PlayerPrefs.GetInt("GPSTracking"));
-
-		Host.Tap(toggle.gameObject);
-		Host.Step(10);
-		Assert.Equal(-2f, toggle.transform.localPosition.x, 3);
-		Assert.True(toggle.popup.activeSelf);
 	}
 }
