@@ -3,7 +3,7 @@ using System;
 
 /// <summary>
 /// Shows one ship of the ships scene at a time and hands its animation to the activate button. At
-/// start it shows the ship that the menu saved under "ActiveShip".
+/// start it selects the ship that the menu saved under "ActiveShip", as a tap on its button would.
 /// </summary>
 public class ShipController : MonoBehaviour {
 	
@@ -13,12 +13,16 @@ public class ShipController : MonoBehaviour {
 	/// One model per ship, in the enum's order after None.
 	/// </summary>
 	public GameObject[] ships;
+	/// <summary>
+	/// One select button per ship, in the same order as ships.
+	/// </summary>
+	public ShipSelectButton[] selectButtons;
 	public ShipsActivateButton activateButton;
 	
 	void Start() {
 		string saved = PlayerPrefs.GetString("ActiveShip", "");
 		if(saved != "")
-			SwitchShip((MOSShip)Enum.Parse(typeof(MOSShip), saved));
+			selectButtons[(int)Enum.Parse(typeof(MOSShip), saved) - 1].ForcePress();
 	}
 	
 	public void SwitchShip(MOSShip ship) {

@@ -193,11 +193,13 @@ public class ArAndShipTests : AppTest {
 			var explore = Make<ExploreMoreButton>("Explore More");
 			Set(explore, "exploreMoreLabel", exploreLabel = Make<UILabel>("Label", explore.gameObject));
 			Set(explore, "lastShip", last);
+			ships.selectButtons = new ShipSelectButton[7];
+			for (int i = 0; i < 7; i++) ships.selectButtons[i] = SelectButton((Ship)(i + 1));
 		});
 		Host.Step();
 	}
 
-	GameObject SelectButton(Ship ship) {
+	ShipSelectButton SelectButton(Ship ship) {
 		var b = Make<ShipSelectButton>("Select " + ship);
 		Set(b, "shipController", ships);
 		Set(b, "ship", ship);
@@ -205,17 +207,21 @@ public class ArAndShipTests : AppTest {
 		Set(b, "exploreMoreLabel", exploreLabel);
 		Set(b, "activateButton", activate);
 		foreach (string f in new[] { "shipActivateAudio", "shipIdleAudio", "shipDeactivateAudio" }) Set(b, f, Sound());
-		return b.gameObject;
+		return b;
 	}
 
 	[Fact]
-	public void UnlockedShipActivatesAndDeactivates() {
-		PlayerPrefs.SetString("ActiveShip", "ScoutShip");
+	public void OpensOnTheSavedShipThenAnUnlockedShipActivatesAndDeactivates() {
+		PlayerPrefs.SetString("ActiveShip", "Hammerhead");
+		Unlocks.SetShipUnlocked(Ship.Hammerhead, true);
 		Unlocks.SetShipUnlocked(Ship.BlackZero, true);
 		BuildShips();
-		Assert.True(ships.ships[1].activeSelf && !ships.ships[0].activeSelf);
+		Assert.True(ships.ships[5].activeSelf && !ships.ships[0].activeSelf && Shown(activate));
+		Assert.Same(Get<AudioSource>(ships.selectButtons[5], "shipActivateAudio"), activate.shipActivateAudio);
+		Host.Tap(exploreLabel.transform.parent.gameObject);
+		Assert.Equal("Hammerhead", PlayerPrefs.GetString("ShipsUDT"));
 
-		Host.Tap(SelectButton(Ship.BlackZero));
+		Host.Tap(ships.selectButtons[0].gameObject);
 		Assert.True(ships.ships[0].activeSelf && Shown(activate));
 		Assert.False(ships.ships[1].activeSelf);
 		Animation anim = ships.ships[0].animation;
@@ -244,7 +250,7 @@ public class ArAndShipTests : AppTest {
 	[Fact]
 	public void LockedShipsCantActivateOnlyBlackTerraforms() {
 		BuildShips();
-		GameObject scout = SelectButton(Ship.ScoutShip);
+		GameObject scout = ships.selectButtons[1].gameObject;
 		Host.Tap(scout);
 		Assert.True(ships.ships[1].activeSelf);
 		Assert.False(Shown(activate));
