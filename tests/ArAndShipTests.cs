@@ -60,6 +60,7 @@ public class ArAndShipTests : AppTest {
 		Host.Build(delegate {
 			im = Make<InteractManager>("Interact");
 			GameObject cam = Obj("Camera");
+			cam.tag = "MainCamera";
 			im.arCamera = cam.AddComponent<Camera>();
 			im.charactersRoot = Obj("Characters", cam);
 			im.MOS = Character("MOS");
@@ -77,6 +78,7 @@ public class ArAndShipTests : AppTest {
 			MakeBuilder(Obj("ImageTarget", null, false).AddComponent<ImageTargetBehaviour>());
 			im.targetBuildingBehaviour = builder;
 			im.targetEventHandler = udt;
+			udt.charactersRoot = im.charactersRoot;
 			im.UDTInstructions = Make<UIWidget>("UDT");
 			im.LifesizeInstructions = Make<UIWidget>("Lifesize");
 			im.rescanButtonManager = Make<RescanButton>("Rescan");
@@ -101,7 +103,7 @@ public class ArAndShipTests : AppTest {
 	}
 
 	[Fact]
-	public void ModeChoiceScansOrShowsTheCharacters() {
+	public void ModeChoiceScansForATargetThatCarriesTheCharactersOrShowsThem() {
 		BuildAR();
 		Assert.True(Shown(im.LifesizeInstructions));
 		Assert.False(im.rescanButtonManager.theButton.activeSelf);
@@ -116,10 +118,25 @@ public class ArAndShipTests : AppTest {
 
 		Host.Tap(modeBox.gameObject);
 		Assert.True(Shown(im.LifesizeInstructions));
+		Host.Step();
+		Assert.False(builder.IsScanning);
 		im.gameObject.SendMessage("InstructionsWereClosed");
 		Assert.True(im.charactersRoot.activeSelf);
 		Assert.True(Shown(slider));
 		Assert.Null(NewTarget());
+
+		Host.Tap(modeBox.gameObject);
+		im.gameObject.SendMessage("InstructionsWereClosed");
+		var first = NewTarget();
+		Assert.Same(first.transform, im.charactersRoot.transform.parent);
+		Assert.True(im.charactersRoot.activeSelf);
+		var second = NewTarget();
+		Assert.Same(second.transform, im.charactersRoot.transform.parent);
+		Assert.True(first == null);
+
+		Host.Tap(modeBox.gameObject);
+		Assert.Same(im.arCamera.transform, im.charactersRoot.transform.parent);
+		Assert.False(builder.IsScanning);
 	}
 
 	[Fact]
@@ -375,7 +392,7 @@ public class ArAndShipTests : AppTest {
 	}
 
 	[Fact]
-	public void PhotoWaitsForTheTargetCancelDropsABuildAndABuildReplacesIt() {
+	public void PhotoWaitsForTheTargetABuildReplacesItAndCancelStopsScanning() {
 		BuildUdtShips();
 		BuildPhoto();
 		var first = NewTarget();
@@ -387,11 +404,14 @@ public class ArAndShipTests : AppTest {
 		Host.Tap(shot.gameObject);
 		Assert.False(uiCam.enabled);
 
+		var second = NewTarget();
+		Assert.NotSame(first, second);
+		Assert.True(first == null);
 		var hide = Make<HideUDTUI>("Back");
 		Set(hide, "targetEventHandler", udt);
 		Host.Tap(hide.gameObject);
-		Assert.Same(first, NewTarget());
-		Assert.NotSame(first, NewTarget());
-		Assert.True(first == null);
+		Host.Step();
+		Assert.False(builder.IsScanning);
+		Assert.Same(second, NewTarget());
 	}
 }
