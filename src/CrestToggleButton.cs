@@ -34,21 +34,23 @@ public class CrestToggleButton : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Before Start, Set only records the state; Start replays it, so the first real change sends
-	/// the events.
+	/// Before Start, Set only records the state; Start replays it from the MOS sprite that Awake
+	/// shows, so a state other than MOS is shown and sends the events.
 	/// </summary>
 	void Start() {
 		if (eventReceiver == null)
 			eventReceiver = gameObject;
 		mStarted = true;
-		Set(currentState);
+		CrestState initialState = currentState;
+		currentState = CrestState.MOS;
+		Set(initialState);
 	}
 
 	/// <summary>
-	/// This advances one step and only reaches MOS from Zod or User.
+	/// Goes back to MOS from any state.
 	/// </summary>
 	public void RevertToMOS() {
-		OnClick();
+		Set(CrestState.MOS);
 	}
 	
 	void OnClick() { 

@@ -163,6 +163,7 @@ public class ArAndShipTests : AppTest {
 		Assert.False(Shown(slider));
 		Assert.Equal(0, slider.sliderValue);
 		Host.Tap(crest.gameObject);
+		crest.RevertToMOS();
 		Assert.True(Shown(im.MOS) && Shown(slider));
 	}
 
