@@ -62,22 +62,22 @@ public class InteractManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{	
-		// The flag is set even when an animation is already playing, so no loop starts until
-		// ResumeAnimations or SwapCharacters clears it.
+		// The flag is set only when a loop starts, so after ResumeAnimations a clip that is still
+		// playing ends before the next loop starts.
 		if(MOS.gameObject.activeSelf && !characterIsAnimating)
 		{
-			characterIsAnimating = true;
 			if(!MOS.animation.isPlaying)
 			{
+				characterIsAnimating = true;
 				Debug.Log("Animate MOS...");
 				StartCoroutine("AnimateCharacter", MOS.animation);
 			}
 		}
 		else if(Zod.gameObject.activeSelf && !characterIsAnimating)
 		{
-			characterIsAnimating = true;
 			if(!Zod.animation.isPlaying)
 			{
+				characterIsAnimating = true;
 				Debug.Log("Animate Zod...");
 				StartCoroutine("AnimateCharacter", Zod.animation);
 			}

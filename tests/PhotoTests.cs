@@ -81,7 +81,7 @@ public class PhotoTests : AppTest {
 			m.arCamera = Make<Camera>("AR");
 			m.charactersRoot = Obj("Characters", m.arCamera.gameObject);
 			m.MOS = Make<Animation>("MOS", m.charactersRoot).transform;
-			m.MOS.animation.AddClip("idle", 1);
+			m.MOS.animation.AddClip("idle", 10);
 			m.Zod = Obj("Zod", m.charactersRoot).transform;
 			m.leftIdleAnimationName = m.rightIdleAnimationName = m.leftToRightSwitchAnimationName = m.rightToLeftSwitchAnimationName = "idle";
 			m.MOSLtoR = m.MOSRtoL = Make<AudioSource>("Swoosh");
@@ -133,7 +133,7 @@ public class PhotoTests : AppTest {
 		Assert.False(cam.preview.activeSelf);
 		Assert.Equal(mode == Mode.UDT, rescan.activeSelf);
 		Assert.Equal(mode == Mode.LIFESIZE, rotate.activeSelf);
-		Host.Seconds(7);
+		Host.Seconds(10);
 		Assert.True(m.MOSLtoR.isPlaying);
 		Host.Tap(shot);
 		Assert.Equal(2, Metrics.events.Count);
