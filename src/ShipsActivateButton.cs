@@ -45,13 +45,15 @@ public class ShipsActivateButton : MonoBehaviour {
 			// The Animation's string form starts with its GameObject name, so only ships whose
 			// object name starts with "Black" drive the terraform object.
 			if ((shipAnimation).ToString().StartsWith("Black")){
-				StartCoroutine(StartTerraform());
+				StartCoroutine("StartTerraform");
 			}
 			
-			StartCoroutine(StartShipIdle());
+			StartCoroutine("StartShipIdle");
 			
 		} else {
 			Debug.Log("Deactivate");
+			StopCoroutine("StartShipIdle");
+			StopCoroutine("StartTerraform");
 			shipAnimation.Play("deactivate");	
 			
 			if (shipIdleAudio){
@@ -74,8 +76,8 @@ public class ShipsActivateButton : MonoBehaviour {
 	}
 	
 	IEnumerator StartTerraform (){
-		// The terraform object appears 2.5 seconds after activation starts, while it is hidden 0.5
-		// seconds after deactivation.
+		// The terraform object appears 2.5 seconds after activation starts, unless a deactivation
+		// comes first; it is hidden 0.5 seconds after deactivation.
 		yield return new WaitForSeconds(2.5f);
 		blackZeroTerraform.SetActive(true);
 	}
@@ -102,11 +104,12 @@ public class ShipsActivateButton : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Resets the toggle without playing anything. With the default true the label reads "ACTIVATE"
-	/// and the next tap activates.
+	/// Resets the toggle without playing anything, dropping an idle that is still waiting. With the
+	/// default true the label reads "ACTIVATE" and the next tap activates.
 	/// </summary>
 	public void ChangeState (bool activate=true){
 		
+		StopCoroutine("StartShipIdle");
 		if (shipIdleAudio && shipIdleAudio.isPlaying){
 			shipIdleAudio.Stop();
 		}

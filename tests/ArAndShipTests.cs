@@ -263,6 +263,15 @@ public class ArAndShipTests : AppTest {
 
 		Host.Tap(exploreLabel.transform.parent.gameObject);
 		Assert.Equal("BlackZero", PlayerPrefs.GetString("ShipsUDT"));
+
+		Host.Tap(activate.gameObject);
+		Host.Tap(activate.gameObject);
+		Host.Seconds(3);
+		Assert.False(anim.IsPlaying("idle") || activate.shipIdleAudio.isPlaying || terraform.activeSelf);
+		Host.Tap(activate.gameObject);
+		Host.Tap(ships.selectButtons[5].gameObject);
+		Host.Seconds(3);
+		Assert.False(ships.ships[5].animation.isPlaying || activate.shipIdleAudio.isPlaying);
 	}
 
 	[Fact]

@@ -170,6 +170,10 @@ namespace UnityEngine {
 		public Coroutine StartCoroutine(IEnumerator routine) { return Scene.StartCoroutine(this, routine, null); }
 
 		/// <summary>Started by name, so StopCoroutine(name) can stop it.</summary>
+		public Coroutine StartCoroutine(string methodName) {
+			return Scene.StartCoroutine(this, (IEnumerator)Scene.Invoke(this, Scene.FindMethod(GetType(), methodName, false), null), methodName);
+		}
+
 		public Coroutine StartCoroutine(string methodName, object value) {
 			MethodInfo m = Scene.FindMethod(GetType(), methodName, true);
 			return Scene.StartCoroutine(this, (IEnumerator)Scene.Invoke(this, m, new object[] { value }), methodName);
