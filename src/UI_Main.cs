@@ -95,10 +95,10 @@ public class UI_Main : MonoBehaviour {
 				
 			} else {
 				Debug.Log("GFM not found");
+				// Without the manager there is no prompt to answer.
+				gpsClickedThru = true;
 			}
 			
-			// This also blocks when the manager is missing and the prompt was never shown, because
-			// only the GPS buttons set gpsClickedThru.
 			while(!gpsClickedThru)
 				yield return null;
 		}

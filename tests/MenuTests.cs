@@ -83,12 +83,15 @@ public class MenuTests : AppTest {
 		Assert.True(menu.settingsContainer.activeSelf);
 	}
 
-	[Fact]
-	public void WithoutAConnectionTheGpsPromptIsSkipped() {
-		Host.reachability = NetworkReachability.NotReachable;
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void WithoutAConnectionOrAManagerTheGpsPromptIsSkipped(bool online) {
+		if (!online) Host.reachability = NetworkReachability.NotReachable;
 		Start();
+		if (online) GameObject.Find("GeofenceUnlockManager").SetActive(false);
 		menu.gameObject.SendMessage("AgreedToLegal");
-		Host.Seconds(1.1f);
+		Host.Seconds(2.6f);
 		Assert.False(menu.GeofencePopup.activeSelf);
 		Assert.True(menu.settingsContainer.activeSelf);
 	}
