@@ -163,7 +163,7 @@ public class UI_SideMenu : MonoBehaviour {
 				tParam += Time.deltaTime*speed*4;
 				
 				settingsButtons[1].localPosition = new Vector3(settingsButtons[1].localPosition.x, Mathf.Lerp(settingsButtons[1].localPosition.y, targetValue[0], tParam), 0);
-				settingsButtons[2].localPosition = new Vector3(settingsButtons[1].localPosition.x, Mathf.Lerp(settingsButtons[2].localPosition.y, targetValue[1], tParam), 0);
+				settingsButtons[2].localPosition = new Vector3(settingsButtons[2].localPosition.x, Mathf.Lerp(settingsButtons[2].localPosition.y, targetValue[1], tParam), 0);
 				
 				yield return null;
 			}	
@@ -171,7 +171,7 @@ public class UI_SideMenu : MonoBehaviour {
 			settingsContents[0].SetActive(targetVisibility[0]);
 						
 			settingsButtons[1].localPosition = new Vector3(settingsButtons[1].localPosition.x, targetValue[0], 0);
-			settingsButtons[2].localPosition = new Vector3(settingsButtons[1].localPosition.x, targetValue[1], 0);
+			settingsButtons[2].localPosition = new Vector3(settingsButtons[2].localPosition.x, targetValue[1], 0);
 			
 			break;
 			
