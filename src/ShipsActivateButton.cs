@@ -44,7 +44,7 @@ public class ShipsActivateButton : MonoBehaviour {
 			
 			// The Animation's string form starts with its GameObject name, so only ships whose
 			// object name starts with "Black" drive the terraform object.
-			if ((shipAnimation).ToString().StartsWith("Black")){
+			if (shipAnimation.ToString().StartsWith("Black")){
 				StartCoroutine("StartTerraform");
 			}
 			
@@ -64,7 +64,7 @@ public class ShipsActivateButton : MonoBehaviour {
 			
 			buttonLabel.text = "ACTIVATE";
 			
-			if ((shipAnimation).ToString().StartsWith("Black")){
+			if (shipAnimation.ToString().StartsWith("Black")){
 				StartCoroutine(StopTerraform());
 			}
 		}

@@ -99,7 +99,7 @@ public class ShipsUDTTrackableEventHandler : MonoBehaviour,
 		// The activate button is hidden while the target is lost and comes back through
 		// EnableCurrentShipModel.
 		if (activateButton){
-			NGUITools.SetActive((activateButton).gameObject, false);
+			NGUITools.SetActive(activateButton.gameObject, false);
 		}
 
         Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " lost");
@@ -146,7 +146,7 @@ public class ShipsUDTTrackableEventHandler : MonoBehaviour,
 				
 				activateButton.blackZeroTerraform = info.blackZeroTerraform;
 				
-				NGUITools.SetActive((activateButton).gameObject, true);
+				NGUITools.SetActive(activateButton.gameObject, true);
 			}
 			else
 			{

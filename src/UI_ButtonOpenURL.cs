@@ -17,10 +17,10 @@ public class UI_ButtonOpenURL : MonoBehaviour {
 			else {
 				EtceteraAndroid.showWebView(URL);
 			}
-			if(transform.parent.transform.name == "1 - Comic") {
+			if(transform.parent.name == "1 - Comic") {
 				Metrics.Event ("comic_redeem_event");
 			}
-			else if(transform.parent.transform.name == "2 - Gear") {
+			else if(transform.parent.name == "2 - Gear") {
 				Metrics.Event ("gear_link_event");
 				print("GEAR EVENT");
 			}

@@ -52,8 +52,8 @@ public class UI_Main : MonoBehaviour {
 		bgTex.mainTexture = androidBG;
 		// Example: a 2048-high texture on a 1024-high screen gives heightScale 0.5, and the width
 		// is scaled by the same factor.
-		float heightScale = (float)Screen.height/(float)androidBG.height;
-		float scaledWidth = (float)androidBG.width*heightScale;
+		float heightScale = (float)Screen.height/androidBG.height;
+		float scaledWidth = androidBG.width*heightScale;
 		
 		transform.localScale = new Vector3(scaledWidth, Screen.height, 1);
 		
