@@ -47,8 +47,7 @@ public class UI_MenuButton : MonoBehaviour {
 	public void OnPress(bool isPressed)
 	{
 
-		bool passedGPSCheck = false;
-		passedGPSCheck = true;
+		bool passedGPSCheck = true;
 		
 		if(!isPressed && !disabledButtons && !UI_Main.popupActive) {
 			
@@ -211,8 +210,6 @@ public class UI_MenuButton : MonoBehaviour {
 		
 		yield return null;
 		
-		int frameCount = 0;
-		
 		if(sceneToLoad.StartsWith("Interact")) {
 			
 			Screen.orientation = ScreenOrientation.Portrait;	
@@ -253,8 +250,6 @@ public class UI_MenuButton : MonoBehaviour {
 		LoadingScreen.Instance.bg.SetActive(true);
 		
 		yield return null;
-		
-		int frameCount = 0;
 		
 		if(sceneToLoad.StartsWith("Interact")) {
 			

@@ -29,9 +29,6 @@ public class UI_SideMenuTrigger : MonoBehaviour {
 	private void TriggerMenu(bool showMenu) {
 		float endValue = showMenu ? show_value : 0;
 		
-		float speed = 0.05f;
-		float tParam = 0;
-		
 		foreach(UI_SideMenuExt ext in extensions) {
 			ext.Slide(showMenu, endValue);	
 		}

@@ -26,8 +26,6 @@ public class UI_WebViewManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator _showViewWithURL(string url) {
 		while(LoadingScreen.Instance.bg.activeSelf) yield return null;
-		float extraScale = 1;
-		float offset = 64;
 		if(!_webViewShown) {
 		}
 		Application.OpenURL(url);
