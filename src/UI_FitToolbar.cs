@@ -22,18 +22,18 @@ public class UI_FitToolbar : MonoBehaviour {
 		for(int i=0;i<toolbarItems.Length;i++) {
 			// Each item takes its fraction of screen width, e.g. 0.25 × 800 × 1 = 200 pixels,
 			// drawn 1 pixel narrower with a 1 pixel gap.
-			float someSize = itemSizes[i]*Screen.width*toolBarWidthScale;
-			toolbarItems[i].transform.localScale = new Vector3(someSize-1,commonHeight,1);
+			float itemWidth = itemSizes[i]*Screen.width*toolBarWidthScale;
+			toolbarItems[i].transform.localScale = new Vector3(itemWidth-1,commonHeight,1);
 			toolbarItems[i].transform.localPosition = new Vector3(pivot,0,0.05f);
-			pivot += someSize+1;
+			pivot += itemWidth+1;
 			GameObject btnParent = toolbarItems[i].transform.parent.gameObject;
 			// Adds a collider per item, so running Start twice would stack colliders.
 			btnParent.AddComponent<BoxCollider>();
 			BoxCollider bc = btnParent.GetComponent<BoxCollider>();
 			// The pivot has already advanced past this item, so the center is set back by half the
 			// item width.
-			bc.center = new Vector3(pivot-someSize*0.5f,commonHeight*0.5f,0);
-			bc.extents = new Vector3(someSize*0.5f,commonHeight*0.5f,1f);
+			bc.center = new Vector3(pivot-itemWidth*0.5f,commonHeight*0.5f,0);
+			bc.extents = new Vector3(itemWidth*0.5f,commonHeight*0.5f,1f);
 		}
 		yield return null;
 	}

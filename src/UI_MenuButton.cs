@@ -23,7 +23,7 @@ public class UI_MenuButton : MonoBehaviour {
 	
 	public static bool disabledButtons = true;
 	
-	private float _downloadProgess = 0;
+	private float _downloadProgress = 0;
 	
 	/// <summary>
 	/// Every instance subscribes to the shared SceneLoader events, so handlers filter on
@@ -198,7 +198,7 @@ public class UI_MenuButton : MonoBehaviour {
 	
 	private void UpdateProgress(float prog) {
 		
-		_downloadProgess = prog;
+		_downloadProgress = prog;
 		
 		
 		
