@@ -17,7 +17,7 @@ public class ExploreMoreButton : MonoBehaviour {
     private void OnPress(bool isPressed) {
         // The last tracked ship is saved under ShipsUDT whenever the label has text.
         if (!isPressed && !string.IsNullOrEmpty(exploreMoreLabel.text)) {
-            PlayerPrefs.SetString("ShipsUDT", lastShip.lastShipTracked.ToString());
+            PlayerPrefs.SetString(ShipsUDTSceneManager.shipPlayerPref, lastShip.lastShipTracked.ToString());
         }
     }
 }
